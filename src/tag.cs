@@ -56,12 +56,12 @@ namespace BilderSortGui
                     // on to the next source.
                     if (ExifMeta != null)
                     {
-                        // Exif order: DateTimeOriginal first, then DateTime.
+                        // Exif order: DateTimeOriginal first, then DateTime, then DateTimeDigitized.
                         if (ExifTimeOriginal != null)
                             return ExifTimeOriginal;
                         if (ExifTime != null)
                             return ExifTime;
-                        if (ExifTime != null)
+                        if (ExifTimeDigitized != null)
                             return ExifTimeDigitized;
                     }
                 }
@@ -158,17 +158,21 @@ namespace BilderSortGui
         /// <summary>
         /// DateTimeOriginal is when the shutter was ACTUALLY released
         /// </summary>
-        public DateTime? ExifTimeOriginal => ExifMeta?.GetDateTime((int) ExifSubIfdDirectory.TagDateTimeOriginal);
+        public DateTime? ExifTimeOriginal => ExifDate(ExifSubIfdDirectory.TagDateTimeOriginal);
 
         /// <summary>
         /// DateTime is the date and time when the last change was made
         /// </summary>
-        public DateTime? ExifTime => ExifMeta?.GetDateTime((int) ExifSubIfdDirectory.TagDateTime);
+        public DateTime? ExifTime => ExifDate(ExifSubIfdDirectory.TagDateTime);
 
         /// <summary>
         /// DateTimeDigitized is the digitization date and time
         /// </summary>
-        public DateTime? ExifTimeDigitized => ExifMeta?.GetDateTime((int) ExifSubIfdDirectory.TagDateTimeDigitized);
+        public DateTime? ExifTimeDigitized => ExifDate(ExifSubIfdDirectory.TagDateTimeDigitized);
+
+        // A missing tag gives null.
+        private DateTime? ExifDate(int tag) =>
+            ExifMeta != null && ExifMeta.TryGetDateTime(tag, out var dt) ? dt : (DateTime?) null;
 
 
         // QuickTime Meta

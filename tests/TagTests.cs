@@ -26,6 +26,10 @@ public class TagTests
     }
 
     [Fact]
+    public void JpegWithOnlyDateTimeDigitizedGivesThatTime() =>
+        Assert.Equal(new DateTime(2015, 3, 4, 5, 6, 7), new TAG(Data("digitized.jpg")).Time);
+
+    [Fact]
     public void QuickTimeGivesMovieHeaderCreationTime() =>
         Assert.Equal(new DateTime(2017, 8, 9, 11, 12, 13), new TAG(Data("clip.mov")).Time);
 

@@ -176,7 +176,8 @@ namespace BilderSortGui
 
 
         // QuickTime Meta
-        public DateTime? QuickTimeTime => QuickTimeHeaderMeta?.GetDateTime((int) 0x3);
+        public DateTime? QuickTimeTime =>
+            QuickTimeHeaderMeta != null && QuickTimeHeaderMeta.TryGetDateTime(0x7, out var dt) ? dt : (DateTime?) null;
 
         // Meta collection
         public string MetaText

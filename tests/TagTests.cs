@@ -34,6 +34,15 @@ public class TagTests
         Assert.Equal(new DateTime(2017, 8, 9, 11, 12, 13), new TAG(Data("clip.mov")).Time);
 
     [Fact]
+    public void QuickTimeMetadataHeaderGivesCreationDate()
+    {
+        var tag = new TAG(Data("creationdate.mov"));
+        Assert.Equal(new DateTime(2016, 5, 6, 7, 8, 9), tag.Time);
+        Assert.Equal(new DateTime(2016, 5, 6, 7, 8, 9), tag.QuickTimeTime);
+        Assert.Null(new TAG(Data("nodate.mov")).QuickTimeTime);
+    }
+
+    [Fact]
     public void TextFileGivesEarliestFileTimeAndPlaceholder()
     {
         var tag = new TAG(TextFile(Path.GetTempFileName(), new DateTime(2012, 1, 2, 3, 4, 5)));

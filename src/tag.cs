@@ -158,26 +158,25 @@ namespace BilderSortGui
         /// <summary>
         /// DateTimeOriginal is when the shutter was ACTUALLY released
         /// </summary>
-        public DateTime? ExifTimeOriginal => ExifDate(ExifSubIfdDirectory.TagDateTimeOriginal);
+        public DateTime? ExifTimeOriginal => TagDate(ExifMeta, ExifSubIfdDirectory.TagDateTimeOriginal);
 
         /// <summary>
         /// DateTime is the date and time when the last change was made
         /// </summary>
-        public DateTime? ExifTime => ExifDate(ExifSubIfdDirectory.TagDateTime);
+        public DateTime? ExifTime => TagDate(ExifMeta, ExifSubIfdDirectory.TagDateTime);
 
         /// <summary>
         /// DateTimeDigitized is the digitization date and time
         /// </summary>
-        public DateTime? ExifTimeDigitized => ExifDate(ExifSubIfdDirectory.TagDateTimeDigitized);
+        public DateTime? ExifTimeDigitized => TagDate(ExifMeta, ExifSubIfdDirectory.TagDateTimeDigitized);
 
         // A missing tag gives null.
-        private DateTime? ExifDate(int tag) =>
-            ExifMeta != null && ExifMeta.TryGetDateTime(tag, out var dt) ? dt : (DateTime?) null;
+        private static DateTime? TagDate(Directory directory, int tag) =>
+            directory != null && directory.TryGetDateTime(tag, out var dt) ? dt : (DateTime?) null;
 
 
         // QuickTime Meta
-        public DateTime? QuickTimeTime =>
-            QuickTimeHeaderMeta != null && QuickTimeHeaderMeta.TryGetDateTime(0x7, out var dt) ? dt : (DateTime?) null;
+        public DateTime? QuickTimeTime => TagDate(QuickTimeHeaderMeta, 0x7);
 
         // Meta collection
         public string MetaText

@@ -69,13 +69,13 @@ namespace BilderSortGui
                 {
                 }
 
-                // QuckTime 
+                // QuickTime
                 try
                 {
                     // A QuickTime date is used only if its year is after 1990, which filters out
                     // unset or epoch-like values.
                     if (QuickTimeHeaderMeta != null)
-                        dt = QuickTimeHeaderMeta.GetDateTime(0x7);
+                        dt = QuickTimeHeaderMeta.GetDateTime(QuickTimeMetadataHeaderDirectory.TagCreationDate);
                     if (dt.Year > 1990)
                         return dt;
                 }
@@ -88,7 +88,7 @@ namespace BilderSortGui
                 try
                 {
                     if (QuickTimeMovieMeta != null)
-                        dt = QuickTimeMovieMeta.GetDateTime(0x3);
+                        dt = QuickTimeMovieMeta.GetDateTime(QuickTimeMovieHeaderDirectory.TagCreated);
                     if (dt.Year > 1990)
                         return dt;
                 }
@@ -99,7 +99,7 @@ namespace BilderSortGui
                 try
                 {
                     if (QuickTimeTrackMeta != null)
-                        dt = QuickTimeTrackMeta.GetDateTime(0x3);
+                        dt = QuickTimeTrackMeta.GetDateTime(QuickTimeTrackHeaderDirectory.TagCreated);
                     if (dt.Year > 1990)
                         return dt;
                 }
@@ -112,7 +112,7 @@ namespace BilderSortGui
                 {
                     // The file directory date is returned without the year check.
                     if (FileMeta != null)
-                        return FileMeta.GetDateTime(3);
+                        return FileMeta.GetDateTime(FileMetadataDirectory.TagFileModifiedDate);
                 }
                 catch (Exception e)
                 {
@@ -176,7 +176,7 @@ namespace BilderSortGui
 
 
         // QuickTime Meta
-        public DateTime? QuickTimeTime => TagDate(QuickTimeHeaderMeta, 0x7);
+        public DateTime? QuickTimeTime => TagDate(QuickTimeHeaderMeta, QuickTimeMetadataHeaderDirectory.TagCreationDate);
 
         // Meta collection
         public string MetaText

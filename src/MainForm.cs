@@ -38,7 +38,7 @@ namespace BilderSortGui
             Controls.Add(_files);
             Controls.Add(open);
             if (folder != null) ShowFolder(folder);
-            Colozize.ColorizeForm(this);
+            Colorize.ColorizeForm(this);
         }
 
         private void ShowFolder(string folder)

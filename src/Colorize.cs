@@ -8,7 +8,7 @@ namespace BilderSortGui
     /// <summary>
     /// Applies a dark colour scheme to a control and, recursively, to every child control.
     /// </summary>
-    internal class Colozize
+    internal class Colorize
     {
         public static void ColorizeForm(Control c, bool ClearText = false)
         {

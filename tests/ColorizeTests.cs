@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using BilderSortGui;
 using Xunit;
 
-public class ColozizeTests
+public class ColorizeTests
 {
     [Fact]
     public void ColorizeFormDarkensNestedControls()
@@ -16,7 +16,7 @@ public class ColozizeTests
         var form = new Form();
         form.Controls.Add(panel);
 
-        Colozize.ColorizeForm(form);
+        Colorize.ColorizeForm(form);
 
         Assert.Equal(Color.FromArgb(20, 20, 20), form.BackColor);
         Assert.Equal(FlatStyle.Flat, button.FlatStyle);

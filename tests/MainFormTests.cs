@@ -6,6 +6,9 @@ using System.Windows.Forms;
 using BilderSortGui;
 using Xunit;
 
+// Mono's Windows Forms and libgdiplus are not thread-safe: the form tests must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class MainFormTests
 {
     [Fact]
